@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -34,7 +33,7 @@ namespace _999.Tests
             Play(d =>
             {
                 Assert.Equal(Game1.State.Menu, d.Game.currentState);
-                Assert.NotNull(d.Get<SoundBank>("sounds"));
+                Assert.Equal("capstone", d.LastCue());
                 foreach (var name in new[] { "font1", "font2", "font3", "font4", "gameBackground", "menuBackground", "endBackground" })
                     Assert.NotNull(d.Get<object>(name));
             });
@@ -162,36 +161,21 @@ namespace _999.Tests
             {
                 d.StartGame();
                 var hero = d.Get<Player>("spaceManHero");
-                d.Frame(Keys.A);
-                Assert.Equal("a", d.Game.defaultDir);
-                d.Frame(Keys.LeftShift);
-                var fired = d.Origin("shot");
-                Assert.Equal(new Vector2(hero.Origin.X, hero.Origin.Y - 9), fired);
+                // Facing "a" the shot flies on to a greater Origin.X, facing "d" to a smaller one;
+                // while Left Shift is held it stays at the hero.
+                foreach (var (facing, held, step) in new[] { (Keys.A, 1, 350f / 60), (Keys.D, 5, -350f / 60) })
+                {
+                    d.Frame(facing);
+                    d.Frames(held, Keys.LeftShift);
+                    var fired = d.Origin("shot");
+                    Assert.Equal(new Vector2(hero.Origin.X, hero.Origin.Y - 9), fired);
+                    Assert.Equal("Pew", d.LastCue());
 
-                d.Frame();
-                Assert.Equal(350f / 60, d.Origin("shot").X - fired.X, 2);
-                d.Frames(60);
-                Assert.Equal(Parked, d.Origin("shot"));
-            });
-        }
-
-        [Fact]
-        public void AShotHeldAtTheHeroFacingDFliesTheOtherWayAndParksPastTheOtherEdge()
-        {
-            Play(d =>
-            {
-                d.StartGame();
-                var hero = d.Get<Player>("spaceManHero");
-                d.Frame(Keys.D);
-                Assert.Equal("d", d.Game.defaultDir);
-                d.Frames(5, Keys.LeftShift);
-                var fired = d.Origin("shot");
-                Assert.Equal(new Vector2(hero.Origin.X, hero.Origin.Y - 9), fired);
-
-                d.Frame();
-                Assert.Equal(-350f / 60, d.Origin("shot").X - fired.X, 2);
-                d.Frames(60);
-                Assert.Equal(Parked, d.Origin("shot"));
+                    d.Frame();
+                    Assert.Equal(step, d.Origin("shot").X - fired.X, 2);
+                    d.Frames(60);
+                    Assert.Equal(Parked, d.Origin("shot"));
+                }
             });
         }
 
@@ -251,6 +235,7 @@ namespace _999.Tests
                     d.Frame();
                     Assert.Equal(-150, enemy.Origin.Y);
                     Assert.Equal(Parked, d.Origin("shot"));
+                    Assert.Equal("enemydeath", d.LastCue());
                 }
                 Assert.Equal(40, d.Game.Score);
                 Assert.Equal(0, d.Get<int>("round"));
@@ -280,6 +265,7 @@ namespace _999.Tests
                 d.Get<Enemy>("enemyTwo").Origin = hero.Origin;
                 d.Frame();
                 Assert.Equal(Game1.State.End, d.Game.currentState);
+                Assert.Equal("ohGod", d.LastCue());
                 d.Frames(5);
                 Assert.Equal(Game1.State.End, d.Game.currentState);
 
