@@ -2,6 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static _999.Tests.GameDriver;
 
 namespace _999.Tests
 {
@@ -13,11 +14,6 @@ namespace _999.Tests
     public class GameTests
     {
         static readonly Vector2 Parked = new Vector2(-290, -100);
-
-        static void Play(Action<GameDriver> test)
-        {
-            GameDriver.Play(test);
-        }
 
         static bool Exits(GameDriver d)
         {
