@@ -221,6 +221,7 @@ namespace _999
             UpdateMovement(round);
             UpdateFall();
 
+            startingPoint = Origin;
             Origin += enemyDirection * enemySpeed * (float)enemyGameTime.ElapsedGameTime.TotalSeconds;
 
             previousGamepadState = currentGamepadState;
@@ -295,21 +296,21 @@ namespace _999
             {
                 enemySpeed.Y = (float)85;
                 enemyDirection.Y = (float)-0.75;
-                if (currentState == State.Falling && Origin.Y <= levelTwo)
+                if (currentState == State.Falling && Origin.Y <= levelTwo && startingPoint.Y > levelTwo)
                 {
                     currentState = State.Walking;
                     enemySpeed.Y = DONT_MOVE;
                     enemyDirection.Y = DONT_MOVE;
                     Origin.Y = levelTwo;
                 }
-                else if (currentState == State.Falling && Origin.Y <= levelOne)
+                else if (currentState == State.Falling && Origin.Y <= levelOne && startingPoint.Y > levelOne)
                 {
                     currentState = State.Walking;
                     enemySpeed.Y = DONT_MOVE;
                     enemyDirection.Y = DONT_MOVE;
                     Origin.Y = levelOne;
                 }
-                else if (currentState == State.Falling && Origin.Y <= ground)
+                else if (currentState == State.Falling && Origin.Y <= ground && startingPoint.Y > ground)
                 {
                     currentState = State.Walking;
                     enemySpeed.Y = DONT_MOVE;

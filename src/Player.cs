@@ -413,7 +413,14 @@ namespace _999
                 if (currentKeyboardState.IsKeyDown(Keys.S) || currentGamepadState.IsButtonDown(Buttons.DPadDown))
                 {
                     Origin.Y -= 1;
-                    currentState = State.Falling;
+                    if (Origin.Y < ground)
+                    {
+                        currentState = State.Crouching;
+                    }
+                    else
+                    {
+                        currentState = State.Falling;
+                    }
                 }
             }
             if (currentState == State.Crouching)

@@ -198,22 +198,26 @@ namespace _999
             {
                 pixelSpeed.X = 70;
                 pixelDirection.X = MOVE_LEFT;
+                pixelSpeed.Y = 0;
             }
 
             else if (currentKeyboardState.IsKeyDown(Keys.Right))
             {
                 pixelSpeed.X = 70;
                 pixelDirection.X = MOVE_RIGHT;
+                pixelSpeed.Y = 0;
             }
             else if (currentKeyboardState.IsKeyDown(Keys.Up))
             {
                 pixelSpeed.Y = 70;
                 pixelDirection.Y = MOVE_UP;
+                pixelSpeed.X = 0;
             }
             else if (currentKeyboardState.IsKeyDown(Keys.Down))
             {
                 pixelSpeed.Y = 70;
                 pixelDirection.Y = JUMP_DOWN;
+                pixelSpeed.X = 0;
             }
             else
             {

@@ -98,9 +98,9 @@ namespace _999
             GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
 
             //Updating the x and y location of the bullet
-            //When the key is down, Y = shootOriginY - 9f to shoot the right point
+            //When the key is pressed, Y = shootOriginY - 9f to shoot the right point
             //Where we shoot at.
-            if ( keyboardState.IsKeyDown(Keys.LeftShift))
+            if ( keyboardState.IsKeyDown(Keys.LeftShift) && previousKeyboardState.IsKeyUp(Keys.LeftShift))
             {
                 if (Origin.X != shootOriginX || Origin.Y != shootOriginY - 9f)
                 {
@@ -124,6 +124,7 @@ namespace _999
                     }
                 }
             }
+            previousKeyboardState = keyboardState;
             //When the bullet is getting near to either ends of the screen, pulling back
             //the bullet location to the beginning of the point
             if (shootSpeed.X == 500)

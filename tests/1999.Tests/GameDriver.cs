@@ -105,11 +105,15 @@ namespace _999.Tests
             return owner.GetType().GetField(name, Fields).GetValue(owner);
         }
 
-        /// <summary>The name of the cue played last: the game never calls AudioEngine.Update, which would drop the finished ones.</summary>
+        /// <summary>The cues playing: AudioEngine.Update, first in each Update, drops those that have ended.</summary>
+        public IList<Cue> Cues()
+        {
+            return (IList<Cue>)Get(Get<AudioEngine>("audio"), "ActiveCues");
+        }
+
         public string LastCue()
         {
-            var cues = (IList<Cue>)Get(Get<AudioEngine>("audio"), "ActiveCues");
-            return cues[cues.Count - 1].Name;
+            return Cues()[Cues().Count - 1].Name;
         }
 
         /// <summary>The Origin of the shot or of a platform, whose classes are internal.</summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -62,6 +64,21 @@ namespace _999.Tests
             {
                 d.Frame(Keys.Escape);
                 Assert.True(Exits(d));
+            });
+        }
+
+        [Fact]
+        public void ArrowKeysMoveThePixelAlongOneAxisAtATime()
+        {
+            Play(d =>
+            {
+                var start = d.Origin("pixOne");
+                d.Frames(10, Keys.Up);
+                var up = d.Origin("pixOne");
+                Assert.Equal(new Vector2(start.X, start.Y + 8.75f), up);
+                d.Frames(10, Keys.Left);
+                Assert.Equal(up.X + 70 * 0.7f / 6, d.Origin("pixOne").X, 2);
+                Assert.Equal(up.Y, d.Origin("pixOne").Y);
             });
         }
 
@@ -135,6 +152,16 @@ namespace _999.Tests
             {
                 d.StartGame();
                 var hero = d.Get<Player>("spaceManHero");
+                // On the ground S crouches: A and D move him slower, and letting go stands him up.
+                d.Frame(Keys.S);
+                Assert.Equal(Player.State.Crouching, hero.currentState);
+                d.Frames(6, Keys.S, Keys.A);
+                Assert.Equal(Player.State.Crouching, hero.currentState);
+                Assert.Equal(6 * 70 * 0.7f / 60, hero.Origin.X, 2);
+                d.Frames(10);
+                Assert.Equal(Player.State.Walking, hero.currentState);
+                Assert.Equal(-120, hero.Origin.Y);
+
                 hero.Origin = new Vector2(0, 110);
                 hero.currentState = Player.State.Falling;
                 d.Frames(30);
@@ -155,20 +182,29 @@ namespace _999.Tests
         {
             Play(d =>
             {
+                d.Frame(Keys.LeftShift);
+                Assert.DoesNotContain(d.Cues(), cue => cue.Name == "Pew");
+                d.Frame();
                 d.StartGame();
                 var hero = d.Get<Player>("spaceManHero");
                 // Facing "a" the shot flies on to a greater Origin.X, facing "d" to a smaller one;
-                // while Left Shift is held it stays at the hero.
-                foreach (var (facing, held, step) in new[] { (Keys.A, 1, 350f / 60), (Keys.D, 5, -350f / 60) })
+                // a held Left Shift fires once, and the shot flies on.
+                foreach (var (facing, step) in new[] { (Keys.A, 350f / 60), (Keys.D, -350f / 60) })
                 {
                     d.Frame(facing);
-                    d.Frames(held, Keys.LeftShift);
+                    d.Frame(Keys.LeftShift);
                     var fired = d.Origin("shot");
                     Assert.Equal(new Vector2(hero.Origin.X, hero.Origin.Y - 9), fired);
-                    Assert.Equal("Pew", d.LastCue());
+                    var pew = d.Cues().Last();
+                    Assert.Equal("Pew", pew.Name);
 
-                    d.Frame();
+                    d.Frame(Keys.LeftShift);
                     Assert.Equal(step, d.Origin("shot").X - fired.X, 2);
+                    Assert.DoesNotContain(d.Cues(), cue => cue.Name == "Pew" && cue != pew);
+                    // Each frame the audio engine lets go of the cues whose waves, 0.1 s here, have ended.
+                    Thread.Sleep(300);
+                    d.Frame();
+                    Assert.DoesNotContain(pew, d.Cues());
                     d.Frames(60);
                     Assert.Equal(Parked, d.Origin("shot"));
                 }
@@ -195,6 +231,15 @@ namespace _999.Tests
                 d.Set("round", 5);
                 d.Frames(60);
                 Assert.Equal(105 * 0.7f, one.Origin.X + 260, 2);
+
+                // One that falls from between two levels lands on the level below it.
+                foreach (var (from, level) in new[] { (50f, -18f), (-50f, -120f) })
+                {
+                    one.Origin = new Vector2(-200, from);
+                    d.Frames(70);
+                    Assert.Equal(level, one.Origin.Y);
+                    Assert.Equal(Enemy.State.Walking, one.currentState);
+                }
             });
         }
 
@@ -255,6 +300,10 @@ namespace _999.Tests
             {
                 d.StartGame();
                 var hero = d.Get<Player>("spaceManHero");
+                var enemies = new[] { "enemyOne", "enemyTwo", "enemyThree", "enemyFour" };
+                var one = d.Get<Enemy>("enemyOne");
+                d.Place("shot", one.Origin.X, one.Origin.Y);
+                d.Frame();
                 d.Game.Score = 30;
                 d.Set("round", 10);
                 hero.Origin.X = 40;
@@ -274,17 +323,34 @@ namespace _999.Tests
                 Assert.Equal(new Vector2(-250, 102), d.Get<Enemy>("enemyTwo").Origin);
                 Assert.Equal(new Vector2(230, 102), d.Get<Enemy>("enemyThree").Origin);
                 Assert.Equal(new Vector2(260, 102), d.Get<Enemy>("enemyFour").Origin);
+
+                // The one shot before the end is back for the next game: shooting the other three starts no round.
+                d.Frame();
+                d.StartGame();
+                foreach (var name in enemies.Skip(1))
+                {
+                    var enemy = d.Get<Enemy>(name);
+                    d.Place("shot", enemy.Origin.X, enemy.Origin.Y);
+                    d.Frame();
+                }
+                d.Frame();
+                Assert.Equal(0, d.Get<int>("round"));
             });
         }
 
         [Fact]
-        public void EscapeLeavesTheGame()
+        public void EscapeInTheGameGoesBackToTheMenuWhereAnotherEscapeEndsTheProgram()
         {
             Play(d =>
             {
                 d.StartGame();
+                d.Frames(5, Keys.Escape);
+                d.Frame();
+                Assert.Equal(Game1.State.Menu, d.Game.currentState);
+                Assert.False(Exits(d));
+
                 d.Frame(Keys.Escape);
-                Assert.NotEqual(Game1.State.Game, d.Game.currentState);
+                Assert.True(Exits(d));
             });
         }
     }

@@ -270,6 +270,7 @@ namespace _999
         {
             KeyboardState keyboardState = Keyboard.GetState();
             GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
+            audio.Update();
 
             if (oneDead && twoDead && threeDead && fourDead == true)
             {
@@ -302,7 +303,7 @@ namespace _999
                 isShotOut = true;
             }
 
-            if (keyboardState.IsKeyDown(Keys.LeftShift))
+            if (keyboardState.IsKeyDown(Keys.LeftShift) && previousKeyboardState.IsKeyUp(Keys.LeftShift) && currentState == State.Game)
             {
                 shot.shootOriginX = spaceManHero.Origin.X;
                 shot.shootOriginY = spaceManHero.Origin.Y;
@@ -313,7 +314,7 @@ namespace _999
                 sounds.PlayCue("Pew");
             }
 
-            if (keyboardState.IsKeyDown(Keys.Escape) || (gamepadState.IsButtonDown(Buttons.Back) && currentState == State.Game))
+            if (keyboardState.IsKeyUp(Keys.Escape) && previousKeyboardState.IsKeyDown(Keys.Escape) || (gamepadState.IsButtonUp(Buttons.Back) && previousGamepadState.IsButtonDown(Buttons.Back) && currentState == State.Game))
             {
                 currentState = State.Menu;
             }
@@ -657,6 +658,11 @@ namespace _999
 
                     spaceManHero.Origin.X = 0;
                     spaceManHero.Origin.Y = -120;
+
+                    oneDead = false;
+                    twoDead = false;
+                    threeDead = false;
+                    fourDead = false;
                 }
             }
 
