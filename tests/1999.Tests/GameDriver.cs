@@ -113,7 +113,8 @@ namespace _999.Tests
 
         public string LastCue()
         {
-            return Cues()[Cues().Count - 1].Name;
+            var cues = Cues();
+            return cues[cues.Count - 1].Name;
         }
 
         /// <summary>The Origin of the shot or of a platform, whose classes are internal.</summary>

@@ -300,7 +300,6 @@ namespace _999.Tests
             {
                 d.StartGame();
                 var hero = d.Get<Player>("spaceManHero");
-                var enemies = new[] { "enemyOne", "enemyTwo", "enemyThree", "enemyFour" };
                 var one = d.Get<Enemy>("enemyOne");
                 d.Place("shot", one.Origin.X, one.Origin.Y);
                 d.Frame();
@@ -327,7 +326,7 @@ namespace _999.Tests
                 // The one shot before the end is back for the next game: shooting the other three starts no round.
                 d.Frame();
                 d.StartGame();
-                foreach (var name in enemies.Skip(1))
+                foreach (var name in new[] { "enemyTwo", "enemyThree", "enemyFour" })
                 {
                     var enemy = d.Get<Enemy>(name);
                     d.Place("shot", enemy.Origin.X, enemy.Origin.Y);
