@@ -616,26 +616,20 @@ namespace _999
             GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
             GraphicsDevice.Clear(Color.Black);
 
-            Vector2 multiHead = new Vector2(3, 3);
-            Vector2 multiHeadThree = new Vector2(3, 20);
-            Vector2 multiHeadFour = new Vector2(370, 3);
-            Vector2 multiHeadFive = new Vector2(730, 3);
-            Vector2 multiHeadSix = new Vector2(730, 20);
-            Vector2 multiHeadSeven = new Vector2(3, 37);
-            Vector2 multiHeadEight = new Vector2(370, 20);
-            Vector2 multiHeadNine = new Vector2(50, 380);
-            Vector2 multiHeadTen = new Vector2(365, 150);
-            Vector2 multiHeadEleven = new Vector2(370, 185);
-            Vector2 multiHeadTwelve = new Vector2(350, 20);
-            Vector2 multiHeadThirteen = new Vector2(378, 220);
+            Vector2 roundPos = new Vector2(370, 3);
+            Vector2 scorePos = new Vector2(370, 20);
+            Vector2 continuePos = new Vector2(50, 380);
+            Vector2 playPos = new Vector2(365, 150);
+            Vector2 exitPos = new Vector2(370, 185);
+            Vector2 endScorePos = new Vector2(378, 220);
 
             spriteBatch.Begin();
 
             if (currentState == State.End)
             {
                 spriteBatch.Draw(endBackground, menuRect, Color.White);
-                spriteBatch.DrawString(font4, "" + Score, multiHeadThirteen, Color.White);
-                spriteBatch.DrawString(font4, "Press Right Shift to Continue", multiHeadNine, Color.White);
+                spriteBatch.DrawString(font4, "" + Score, endScorePos, Color.White);
+                spriteBatch.DrawString(font4, "Press Right Shift to Continue", continuePos, Color.White);
                 if (keyboardState.IsKeyDown(Keys.RightShift))
                 {
                     Score = 0;
@@ -677,8 +671,8 @@ namespace _999
 
                 if (menuLocale == 0)
                 {
-                    spriteBatch.DrawString(font3, "Play", multiHeadTen, Color.White);
-                    spriteBatch.DrawString(font3, "Exit", multiHeadEleven, Color.Maroon);
+                    spriteBatch.DrawString(font3, "Play", playPos, Color.White);
+                    spriteBatch.DrawString(font3, "Exit", exitPos, Color.Maroon);
                     if (keyboardState.IsKeyDown(Keys.Down) || gamepadState.IsButtonDown(Buttons.LeftThumbstickDown))
                     {
                         menuLocale = 1;
@@ -691,8 +685,8 @@ namespace _999
 
                 else if (menuLocale == 1)
                 {
-                    spriteBatch.DrawString(font3, "Play", multiHeadTen, Color.Maroon);
-                    spriteBatch.DrawString(font3, "Exit", multiHeadEleven, Color.White);
+                    spriteBatch.DrawString(font3, "Play", playPos, Color.Maroon);
+                    spriteBatch.DrawString(font3, "Exit", exitPos, Color.White);
                     if (keyboardState.IsKeyDown(Keys.Up) || gamepadState.IsButtonDown(Buttons.LeftThumbstickUp))
                     {
                         menuLocale = 0;
@@ -862,8 +856,8 @@ namespace _999
                 platTwenty.DrawFrame(spriteBatch, shipPos);
                 shot.DrawFrame(spriteBatch, shipPos);
 
-                spriteBatch.DrawString(font2, "Round: " + (round / 5), multiHeadFour, Color.White);
-                spriteBatch.DrawString(font2, "Score:" + Score, multiHeadEight, Color.White);
+                spriteBatch.DrawString(font2, "Round: " + (round / 5), roundPos, Color.White);
+                spriteBatch.DrawString(font2, "Score:" + Score, scorePos, Color.White);
             }
             base.Draw(gameTime);
             spriteBatch.End();
