@@ -90,7 +90,7 @@ namespace _999
         public int intState = 0;
         public int playCue = 3;
         Viewport viewport;
-        Vector2 shipPos;
+        Vector2 centerPos;
         public float scale = 1.0f;
         public string defaultDir = null;
         public State currentState = State.Menu;
@@ -253,7 +253,7 @@ namespace _999
             enemyFour.Load(Content, "enemyOne", Frames, FramesPerSec);
             spaceManHero.Load(Content, "hero", Frames, FramesPerSec);
             viewport = graphics.GraphicsDevice.Viewport;
-            shipPos = new Vector2(viewport.Width / 2, viewport.Height / 2);
+            centerPos = new Vector2(viewport.Width / 2, viewport.Height / 2);
             gameBackground = Content.Load<Texture2D>("worldone");
             menuBackground = Content.Load<Texture2D>("titlescreen");
             endBackground = Content.Load<Texture2D>("endscreen");
@@ -705,22 +705,22 @@ namespace _999
                     if (keyboardState.IsKeyDown(Keys.A) || gamepadState.IsButtonDown(Buttons.LeftThumbstickLeft))
                     {
                         defaultDir = "a";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 2);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 2);
                     }
                     else if (keyboardState.IsKeyDown(Keys.D) || gamepadState.IsButtonDown(Buttons.LeftThumbstickRight))
                     {
                         defaultDir = "d";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 1);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 1);
                     }
                     else if ((keyboardState.IsKeyUp(Keys.A) && keyboardState.IsKeyUp(Keys.D)) || (gamepadState.IsButtonUp(Buttons.LeftThumbstickLeft) && gamepadState.IsButtonUp(Buttons.LeftThumbstickRight)))
                     {
                         if (defaultDir == "a")
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 2);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 2);
                         }
                         else
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 1);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 1);
                         }
                     }
                 }
@@ -730,33 +730,33 @@ namespace _999
                     if (keyboardState.IsKeyDown(Keys.A) || gamepadState.IsButtonDown(Buttons.LeftThumbstickLeft))
                     {
                         defaultDir = "a";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 3);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 3);
                     }
                     else if (keyboardState.IsKeyDown(Keys.D) || gamepadState.IsButtonDown(Buttons.LeftThumbstickRight))
                     {
                         defaultDir = "d";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 4);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 4);
                     }
                     else if ((keyboardState.IsKeyUp(Keys.A) && keyboardState.IsKeyUp(Keys.D)) || (gamepadState.IsButtonUp(Buttons.LeftThumbstickLeft) && gamepadState.IsButtonUp(Buttons.LeftThumbstickRight)))
                     {
                         if (defaultDir == "a")
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 3);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 3);
                         }
                         else
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 4);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 4);
                         }                        
                     }
                     if (keyboardState.IsKeyDown(Keys.Space) || keyboardState.IsKeyDown(Keys.W) || gamepadState.IsButtonDown(Buttons.A))
                     {
                         if (defaultDir == "a")
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 3);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 3);
                         }
                         else
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 4);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 4);
                         }
                     }
                 }
@@ -766,95 +766,95 @@ namespace _999
                     if (keyboardState.IsKeyDown(Keys.A) || gamepadState.IsButtonDown(Buttons.LeftThumbstickLeft))
                     {
                         defaultDir = "a";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 5);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 5);
                     }
                     else if (keyboardState.IsKeyDown(Keys.D) || gamepadState.IsButtonDown(Buttons.LeftThumbstickRight))
                     {
                         defaultDir = "d";
-                        spaceManHero.DrawFrame(spriteBatch, shipPos, 6);
+                        spaceManHero.DrawFrame(spriteBatch, centerPos, 6);
                     }
                     else if ((keyboardState.IsKeyUp(Keys.A) && keyboardState.IsKeyUp(Keys.D)) || (gamepadState.IsButtonUp(Buttons.LeftThumbstickLeft) && gamepadState.IsButtonUp(Buttons.LeftThumbstickRight)))
                     {
                         if (defaultDir == "a")
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 5);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 5);
                         }
                         else
                         {
-                            spaceManHero.DrawFrame(spriteBatch, shipPos, 6);
+                            spaceManHero.DrawFrame(spriteBatch, centerPos, 6);
                         }                    
                     }                    
                 }
 
                 if (enemyOne.dir == "left")
                 {
-                    enemyOne.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyOne.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 else if (enemyOne.dir == "right")
                 {
-                    enemyOne.DrawFrame(spriteBatch, shipPos, 1);
+                    enemyOne.DrawFrame(spriteBatch, centerPos, 1);
                 }
                 else
                 {
-                    enemyOne.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyOne.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 if (enemyTwo.dir == "left")
                 {
-                    enemyTwo.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyTwo.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 else if (enemyTwo.dir == "right")
                 {
-                    enemyTwo.DrawFrame(spriteBatch, shipPos, 1);
+                    enemyTwo.DrawFrame(spriteBatch, centerPos, 1);
                 }
                 else
                 {
-                    enemyTwo.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyTwo.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 if (enemyThree.dir == "left")
                 {
-                    enemyThree.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyThree.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 else if (enemyThree.dir == "right")
                 {
-                    enemyThree.DrawFrame(spriteBatch, shipPos, 1);
+                    enemyThree.DrawFrame(spriteBatch, centerPos, 1);
                 }
                 else
                 {
-                    enemyThree.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyThree.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 if (enemyFour.dir == "left")
                 {
-                    enemyFour.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyFour.DrawFrame(spriteBatch, centerPos, 2);
                 }
                 if (enemyFour.dir == "right")
                 {
-                    enemyFour.DrawFrame(spriteBatch, shipPos, 1);
+                    enemyFour.DrawFrame(spriteBatch, centerPos, 1);
                 }
                 else
                 {
-                    enemyFour.DrawFrame(spriteBatch, shipPos, 2);
+                    enemyFour.DrawFrame(spriteBatch, centerPos, 2);
                 }
-                platOne.DrawFrame(spriteBatch, shipPos);
-                platTwo.DrawFrame(spriteBatch, shipPos);
-                platThree.DrawFrame(spriteBatch, shipPos);
-                platFour.DrawFrame(spriteBatch, shipPos);
-                platFive.DrawFrame(spriteBatch, shipPos);
-                platSix.DrawFrame(spriteBatch, shipPos);
-                platSeven.DrawFrame(spriteBatch, shipPos);
-                platEight.DrawFrame(spriteBatch, shipPos);
-                platNine.DrawFrame(spriteBatch, shipPos);
-                platTen.DrawFrame(spriteBatch, shipPos);
-                platEleven.DrawFrame(spriteBatch, shipPos);
-                platTwelve.DrawFrame(spriteBatch, shipPos);
-                platThirteen.DrawFrame(spriteBatch, shipPos);
-                platFourteen.DrawFrame(spriteBatch, shipPos);
-                platFifteen.DrawFrame(spriteBatch, shipPos);
-                platSixteen.DrawFrame(spriteBatch, shipPos);
-                platSeventeen.DrawFrame(spriteBatch, shipPos);
-                platEighteen.DrawFrame(spriteBatch, shipPos);
-                platNineteen.DrawFrame(spriteBatch, shipPos);
-                platTwenty.DrawFrame(spriteBatch, shipPos);
-                shot.DrawFrame(spriteBatch, shipPos);
+                platOne.DrawFrame(spriteBatch, centerPos);
+                platTwo.DrawFrame(spriteBatch, centerPos);
+                platThree.DrawFrame(spriteBatch, centerPos);
+                platFour.DrawFrame(spriteBatch, centerPos);
+                platFive.DrawFrame(spriteBatch, centerPos);
+                platSix.DrawFrame(spriteBatch, centerPos);
+                platSeven.DrawFrame(spriteBatch, centerPos);
+                platEight.DrawFrame(spriteBatch, centerPos);
+                platNine.DrawFrame(spriteBatch, centerPos);
+                platTen.DrawFrame(spriteBatch, centerPos);
+                platEleven.DrawFrame(spriteBatch, centerPos);
+                platTwelve.DrawFrame(spriteBatch, centerPos);
+                platThirteen.DrawFrame(spriteBatch, centerPos);
+                platFourteen.DrawFrame(spriteBatch, centerPos);
+                platFifteen.DrawFrame(spriteBatch, centerPos);
+                platSixteen.DrawFrame(spriteBatch, centerPos);
+                platSeventeen.DrawFrame(spriteBatch, centerPos);
+                platEighteen.DrawFrame(spriteBatch, centerPos);
+                platNineteen.DrawFrame(spriteBatch, centerPos);
+                platTwenty.DrawFrame(spriteBatch, centerPos);
+                shot.DrawFrame(spriteBatch, centerPos);
 
                 spriteBatch.DrawString(font2, "Round: " + (round / 5), roundPos, Color.White);
                 spriteBatch.DrawString(font2, "Score:" + Score, scorePos, Color.White);
