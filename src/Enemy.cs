@@ -295,7 +295,7 @@ namespace _999
             if (currentState == State.Falling)
             {
                 enemySpeed.Y = (float)85;
-                enemyDirection.Y = (float)-0.75;
+                enemyDirection.Y = JUMP_DOWN;
                 if (currentState == State.Falling && Origin.Y <= levelTwo && startingPoint.Y > levelTwo)
                 {
                     currentState = State.Walking;

@@ -99,33 +99,33 @@ namespace _999
         {
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
-            spaceManHero = new Player(Vector2.Zero, 0.0f, Scale, Depth);
-            enemyOne = new Enemy(Vector2.Zero, 0.0f, Scale, Depth);
-            enemyTwo = new Enemy(Vector2.Zero, 0.0f, Scale, Depth);
-            enemyThree = new Enemy(Vector2.Zero, 0.0f, Scale, Depth);
-            enemyFour = new Enemy(Vector2.Zero, 0.0f, Scale, Depth);
-            platOne = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platTwo = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platThree = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platFour = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platFive = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platSix = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platSeven = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platEight = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platNine = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platTen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platEleven = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platTwelve = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platThirteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platFourteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platFifteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platSixteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platSeventeen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platEighteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platNineteen = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            platTwenty = new Platform(Vector2.Zero, 0.0f, Scale, Depth);
-            shot = new Shoot(Vector2.Zero, 0.0f, Scale, Depth);
-            pixOne = new Pixel(Vector2.Zero, 0.0f, Scale, Depth);
+            spaceManHero = new Player(Vector2.Zero, Rotation, Scale, Depth);
+            enemyOne = new Enemy(Vector2.Zero, Rotation, Scale, Depth);
+            enemyTwo = new Enemy(Vector2.Zero, Rotation, Scale, Depth);
+            enemyThree = new Enemy(Vector2.Zero, Rotation, Scale, Depth);
+            enemyFour = new Enemy(Vector2.Zero, Rotation, Scale, Depth);
+            platOne = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platTwo = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platThree = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platFour = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platFive = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platSix = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platSeven = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platEight = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platNine = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platTen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platEleven = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platTwelve = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platThirteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platFourteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platFifteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platSixteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platSeventeen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platEighteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platNineteen = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            platTwenty = new Platform(Vector2.Zero, Rotation, Scale, Depth);
+            shot = new Shoot(Vector2.Zero, Rotation, Scale, Depth);
+            pixOne = new Pixel(Vector2.Zero, Rotation, Scale, Depth);
             graphics.PreferredBackBufferWidth = 800;
             graphics.PreferredBackBufferHeight = 450;
 
@@ -584,25 +584,25 @@ namespace _999
                 }
 
 
-                if (Math.Abs((spaceManHero.Origin.X) - (enemyOne.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyOne.Origin.Y) / 2 <= 7)
+                if (Math.Abs((spaceManHero.Origin.X) - (enemyOne.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyOne.Origin.Y) / 2 <= marginOfErrorY)
                 {
                     sounds.PlayCue("ohGod");
                     currentState = State.End;
                 }
 
-                if (Math.Abs((spaceManHero.Origin.X) - (enemyTwo.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyTwo.Origin.Y) / 2 <= 7)
+                if (Math.Abs((spaceManHero.Origin.X) - (enemyTwo.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyTwo.Origin.Y) / 2 <= marginOfErrorY)
                 {
                     sounds.PlayCue("ohGod");
                     currentState = State.End;
                 }
 
-                if (Math.Abs((spaceManHero.Origin.X) - (enemyThree.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyThree.Origin.Y) / 2 <= 7)
+                if (Math.Abs((spaceManHero.Origin.X) - (enemyThree.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyThree.Origin.Y) / 2 <= marginOfErrorY)
                 {
                     sounds.PlayCue("ohGod");
                     currentState = State.End;
                 }
 
-                if (Math.Abs((spaceManHero.Origin.X) - (enemyFour.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyFour.Origin.Y) / 2 <= 7)
+                if (Math.Abs((spaceManHero.Origin.X) - (enemyFour.Origin.X)) / 2 <= marginOfErrorX && Math.Abs((spaceManHero.Origin.Y) - enemyFour.Origin.Y) / 2 <= marginOfErrorY)
                 {
                     sounds.PlayCue("ohGod");
                     currentState = State.End;

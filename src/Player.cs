@@ -365,7 +365,7 @@ namespace _999
             {
                 currentState = State.Jumping;
                 startingPoint = Origin;
-                playerDirection.Y = (float)0.75;
+                playerDirection.Y = MOVE_UP;
                 playerSpeed = new Vector2(PL_SPEED_X, PL_SPEED);
             }
         }
@@ -375,7 +375,7 @@ namespace _999
             if (currentState == State.Falling)
             {
                 playerSpeed.Y = (float)85;
-                playerDirection.Y = (float)-0.75;
+                playerDirection.Y = JUMP_DOWN;
                 if(currentState == State.Falling && Origin.Y <= ground)
                 {
                     currentState = State.Walking;
@@ -399,7 +399,7 @@ namespace _999
                         && currentGamepadState.IsButtonUp(Buttons.DPadLeft) && currentGamepadState.IsButtonUp(Buttons.DPadRight)))
                 {
                     Play();
-                    playerSpeed.X = 150;
+                    playerSpeed.X = PL_SPEED;
                     playerDirection.X = DONT_MOVE;
                 }
 
