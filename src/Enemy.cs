@@ -72,7 +72,7 @@ namespace _999
             Origin.Y = 57.9f;
             this.framecount = frameCount;
             myTexture = content.Load<Texture2D>(asset);
-            TimePerFrame = (float)0.5 / framesPerSec;
+            TimePerFrame = 0.5f / framesPerSec;
             Frame = 0;
             TotalElapsed = 0;
             Paused = false;
@@ -294,7 +294,7 @@ namespace _999
         {
             if (currentState == State.Falling)
             {
-                enemySpeed.Y = (float)85;
+                enemySpeed.Y = 85;
                 enemyDirection.Y = JUMP_DOWN;
                 if (currentState == State.Falling && Origin.Y <= levelTwo && startingPoint.Y > levelTwo)
                 {

@@ -38,7 +38,7 @@ namespace _999
             Origin.Y = 80;
             myTexture = content.Load<Texture2D>(asset);
             framecount = 5;
-            TimePerFrame = (float)0.35 / framesPerSec;
+            TimePerFrame = 0.35f / framesPerSec;
             Frame = 0;
             TotalElapsed = 0;
             Paused = false;

@@ -71,7 +71,7 @@ namespace _999
             Origin.Y = -100f;
             framecount = 9;
             myTexture = content.Load<Texture2D>(asset);
-            TimePerFrame = (float)0.5 / framesPerSec;
+            TimePerFrame = 0.5f / framesPerSec;
             Frame = 0;
             TotalElapsed = 0;
             Paused = false;

@@ -79,7 +79,7 @@ namespace _999
             Origin.Y = 57.9f;
             this.framecount = frameCount;
             myTexture = content.Load<Texture2D>(asset);
-            TimePerFrame = (float)0.5 / framesPerSec;
+            TimePerFrame = 0.5f / framesPerSec;
             Frame = 0;
             TotalElapsed = 0;
             Paused = false;
@@ -374,7 +374,7 @@ namespace _999
         {
             if (currentState == State.Falling)
             {
-                playerSpeed.Y = (float)85;
+                playerSpeed.Y = 85;
                 playerDirection.Y = JUMP_DOWN;
                 if(currentState == State.Falling && Origin.Y <= ground)
                 {

@@ -65,7 +65,7 @@ namespace _999
             Origin.Y = -100f;
             myTexture = content.Load<Texture2D>(asset);
             framecount = 5;
-            TimePerFrame = (float)0.35 / framesPerSec;
+            TimePerFrame = 0.35f / framesPerSec;
             Frame = 0;
             TotalElapsed = 0;
             Paused = false;
@@ -79,10 +79,6 @@ namespace _999
         //This function is for updating the shoot position
         public void updateShoot(GameTime shootGameTime)
         {
-            KeyboardState keyboardState = Keyboard.GetState();
-            GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
-
-
             //Moving the bullet in the direction 
             //and with the speed it was shot with
             Origin += shootDirection * shootSpeed * (float)shootGameTime.ElapsedGameTime.TotalSeconds;
@@ -95,7 +91,6 @@ namespace _999
         public void updateFrame(float elapsed)
         {
             KeyboardState keyboardState = Keyboard.GetState();
-            GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
 
             //Updating the x and y location of the bullet
             //When the key is pressed, Y = shootOriginY - 9f to shoot the right point
